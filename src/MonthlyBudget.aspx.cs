@@ -1,0 +1,70 @@
+using System;
+
+namespace WebDashboard
+{
+    public partial class MonthlyBudget : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Rebinds the grid to the first table that GetBudgetValues returns for the given year and
+        /// category text.
+        /// </summary>
+        private void loadFigures(string budYear, string BudType)
+        {
+            gridBudget.DataSource = null;
+            System.Data.DataSet dsResult = new System.Data.DataSet();
+            DBConnection.PopulateDataset(dsResult, "GetBudgetValues", budYear, BudType, "", "");
+            // Tables[0].DataSet is the whole DataSet. With no DataMember set, the grid binds to
+            // its first table.
+            gridBudget.DataSource = dsResult.Tables[0].DataSet;
+            gridBudget.DataBind();
+        }
+
+        protected void dpYearPicker_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Passes the year's display text but the category's value. Both dropdown handlers
+            // reload with the current pair of selections.
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+        }
+
+        protected void dpBudCategory_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+        }
+
+        protected void gridBudget_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Copies the value column of the selected row into the edit box.
+            txtBudVal.Text = gridBudget.SelectedRow.Cells[3].Text;
+        }
+
+
+        protected void btnUpdate_Click(object sender, EventArgs e)
+        {
+            // Arguments are year, the selected row's month cell, category and new value. The
+            // trailing empty strings fill the remaining argument slots. A grid row must be
+            // selected, because SelectedRow is null otherwise.
+            DBConnection.UpdateRecords("UpdateBudgetValues"
+                                            , dpYearPicker.SelectedItem.ToString()
+                                            , gridBudget.SelectedRow.Cells[2].Text
+                                            ,dpBudCategory.SelectedValue.ToString()
+                                            , txtBudVal.Text
+                                            , "","", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
+
+            // Reloads the grid so it shows the stored value after the update.
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+        }
+
+        protected void btnHome_Click(object sender, EventArgs e)
+        {
+            System.Web.UI.Page currentPage = System.Web.HttpContext.Current.Handler as System.Web.UI.Page;
+
+            // With false, the request is not ended by a thread abort, so the rest of the page
+            // lifecycle still runs.
+            Response.Redirect(currentPage.GetRouteUrl("Default", new { controller = "Home", action = "MainScreen" }), false);
+        }
+    }
+}
