@@ -278,7 +278,7 @@ namespace WebDashboard
         }
 
         // update records
-        public static string UpdateRecords(string spName, string param1 = "", string param2 = "", string param3 = "", string param4 = "", string param5 = "", string param6 = "", string param7 = "", string param8 = "", string param9 = "", string param10 = "", string param11 = "", string param12 = "", string param13 = "", string param14 = "", string param15 = "", string param16 = "", string param17 = "", string param18 = "", string param19 = "", string param20 = "", string param21 = "", string param22 = "", string param23 = "", string param24 = "", string param25 = "", string param26 = "", string param27 = "", string param28 = "", string param29 = "")
+        public static string UpdateRecords(string spName, string param1 = "", string param2 = "", string param3 = "", string param4 = "", string param5 = "", string param6 = "", string param7 = "", string param8 = "", string param9 = "", string param10 = "", string param11 = "", string param12 = "", string param13 = "", string param14 = "", string param15 = "", string param16 = "", string param17 = "", string param18 = "", string param19 = "", string param20 = "", string param21 = "", string param22 = "", string param23 = "", string param24 = "", string param25 = "", string param26 = "", string param27 = "", string param28 = "", string param29 = "", string param30 = "")
         {
             // This stays "" only if spName matches no case. In that case param1 is still returned
             // below, so an unknown name looks like success.

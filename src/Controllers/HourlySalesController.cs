@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
 using WebDashboard.Models;
-using WebDashboard.Persistance;
 
 namespace WebDashboard.Controllers
 {
