@@ -1,6 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,7 +11,7 @@ namespace WebDashboard.Tests
     [Collection("site")]
     public class JobTests
     {
-        static readonly DateTime Report = SaleData.Report, Today = SaleData.Today;
+        static readonly DateTime Today = SaleData.Today;
 
         public static Site SignedIn()
         {
@@ -25,7 +24,11 @@ namespace WebDashboard.Tests
         public void SignIn_ShowsTheCompanyAndLeadsToTheDashboard()
         {
             Assert.Contains("Demo Retail Ltd", new Site().Get("/Account/Login"));
+            SignedIn(); // the first sign-in of all starts the trial
+            string log = Site.Checkout("src/Logs/ServiceLog.txt");
+            int before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
             Assert.Contains("<h2>Dashboard</h2>", SignedIn().Get("/Home/MainScreen"));
+            Assert.Matches("Unregistered copy [0-9]+ days left", File.ReadAllText(log).Substring(before));
         }
 
         [Fact]

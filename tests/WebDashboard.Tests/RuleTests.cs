@@ -23,7 +23,7 @@ namespace WebDashboard.Tests
         public void LicenceCheck_StartsCountsDownExpiresAndRefusesAStrayPart()
         {
             DataTable saved = Db.Call("GetSystemSnap");
-            string smtpLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../run/smtp.log");
+            string smtpLog = Site.Checkout("run/smtp.log");
             try
             {
                 DBConnection.UpdateRecords("clearSnap");

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -35,6 +34,12 @@ namespace WebDashboard.Tests
         public string Get(string path)
         {
             return Send(path).Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>A file of the checkout that the tests run from.</summary>
+        public static string Checkout(string path)
+        {
+            return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../..", path);
         }
 
         public static string Text(HttpResponseMessage response)
