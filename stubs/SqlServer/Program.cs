@@ -53,7 +53,6 @@ namespace SqlServer
                             case 0x12: PreLogin(w); break;
                             case 0x10: Login(w); break;
                             case 0x03: Rpc(message, w); break;
-                            case 0x01: Run(Encoding.Unicode.GetString(message, AllHeadersLength(message), message.Length - AllHeadersLength(message)), null, w, 0xFD); break;
                             case 0x06: w.Done(0xFD, 0x0020, 0); break;
                             default: w.Error("Unsupported TDS message type " + type); w.Done(0xFD, 0x0002, 0); break;
                         }
@@ -125,18 +124,13 @@ namespace SqlServer
             w.Done(0xFD, 0, 0);
         }
 
-        static int AllHeadersLength(byte[] m)
-        {
-            return BitConverter.ToInt32(m, 0);
-        }
-
         static void Rpc(byte[] m, TdsWriter w)
         {
             string procedure;
             List<object> values = new List<object>();
             try
             {
-                int p = AllHeadersLength(m);
+                int p = BitConverter.ToInt32(m, 0); // ALL_HEADERS
                 int nameLength = BitConverter.ToUInt16(m, p); p += 2;
                 if (nameLength == 0xFFFF) throw new NotSupportedException("Special procedure " + BitConverter.ToUInt16(m, p) + " is not supported");
                 procedure = Encoding.Unicode.GetString(m, p, nameLength * 2); p += nameLength * 2;
@@ -166,18 +160,18 @@ namespace SqlServer
                     values.Add(Encoding.Unicode.GetString(text.ToArray()));
                 }
             }
-            catch (Exception e) when (!(e is IOException))
+            catch (Exception e)
             {
                 w.Error(e.Message); w.Done(0xFE, 0x0002, 0);
                 return;
             }
             string name = procedure.Split('.').Last().Trim('[', ']');
-            Run("CALL `" + name.Replace("`", "``") + "`(" + string.Join(", ", values.Select(v => "?")) + ")", values, w, 0xFE);
+            Call("CALL `" + name.Replace("`", "``") + "`(" + string.Join(", ", values.Select(v => "?")) + ")", values, w);
         }
 
-        // Runs one command on MariaDB and writes every result set it gives, then the closing DONE
-        // token (DONEPROC for a call). The whole answer is built before anything is sent.
-        static void Run(string sql, List<object> values, TdsWriter w, byte doneToken)
+        // Runs one call on MariaDB and writes every result set it gives, then DONEPROC. The whole
+        // answer is built before anything is sent.
+        static void Call(string sql, List<object> values, TdsWriter w)
         {
             TdsWriter answer = new TdsWriter();
             try
@@ -187,7 +181,7 @@ namespace SqlServer
                     connection.Open();
                     using (MySqlCommand command = new MySqlCommand(sql, connection))
                     {
-                        foreach (object value in values ?? new List<object>())
+                        foreach (object value in values)
                             command.Parameters.Add(new MySqlParameter { Value = value ?? DBNull.Value });
                         using (MySqlDataReader reader = command.ExecuteReader())
                         {
@@ -195,17 +189,17 @@ namespace SqlServer
                             {
                                 if (reader.FieldCount > 0) ResultSet(reader, answer);
                             } while (reader.NextResult());
-                            if (doneToken == 0xFE) answer.ReturnStatus(0);
-                            answer.Done(doneToken, 0x0010, Math.Max(reader.RecordsAffected, 0));
+                            answer.ReturnStatus(0);
+                            answer.Done(0xFE, 0x0010, Math.Max(reader.RecordsAffected, 0));
                         }
                     }
                 }
                 w.Bytes(answer.ToArray());
             }
-            catch (Exception e) when (!(e is IOException))
+            catch (Exception e)
             {
                 w.Error(e.Message);
-                w.Done(doneToken, 0x0002, 0);
+                w.Done(0xFE, 0x0002, 0);
             }
         }
 
