@@ -235,12 +235,9 @@ namespace SqlServer
             object[] row = new object[count];
             while (reader.Read())
             {
-                // The whole row is read and encoded before it is written.
                 reader.GetValues(row);
-                TdsWriter r = new TdsWriter();
-                r.Byte(0xD1);
-                for (int i = 0; i < count; i++) r.Value(kinds[i], row[i], scales[i]);
-                w.Bytes(r.ToArray());
+                w.Byte(0xD1);
+                for (int i = 0; i < count; i++) w.Value(kinds[i], row[i], scales[i]);
                 rows++;
             }
             w.Done(0xFF, 0x0011, rows);
