@@ -32,27 +32,28 @@ CREATE OR REPLACE PROCEDURE GetThumbs(dDate date)
            t.UPT, l.UPT, Progress(t.UPT, l.UPT), t.YFT, l.YFT, Progress(t.YFT, l.YFT)
     FROM y t JOIN y l ON t.Years = 0 AND l.Years = 1;
 
--- The 7 days ending todate, each beside the same weekday a week earlier.
-CREATE OR REPLACE PROCEDURE GetSalesValue(todate date)
-    SELECT SalesIn(d.SaleDay, d.SaleDay + INTERVAL 1 DAY), SalesIn(d.SaleDay - INTERVAL 7 DAY, d.SaleDay - INTERVAL 6 DAY), DAYNAME(d.SaleDay)
+-- The 7 days ending todate, each beside the same weekday a week earlier: sales, or the average
+-- transaction value.
+CREATE OR REPLACE PROCEDURE DailySeries(todate date, basket bool)
+    SELECT IF(basket, BasketIn(d.SaleDay, d.SaleDay + INTERVAL 1 DAY), SalesIn(d.SaleDay, d.SaleDay + INTERVAL 1 DAY)),
+           IF(basket, BasketIn(d.SaleDay - INTERVAL 7 DAY, d.SaleDay - INTERVAL 6 DAY), SalesIn(d.SaleDay - INTERVAL 7 DAY, d.SaleDay - INTERVAL 6 DAY)),
+           DAYNAME(d.SaleDay)
     FROM (SELECT todate - INTERVAL seq DAY AS SaleDay FROM seq_0_to_6) d ORDER BY d.SaleDay;
-CREATE OR REPLACE PROCEDURE GetBasketValue(todate date)
-    SELECT BasketIn(d.SaleDay, d.SaleDay + INTERVAL 1 DAY), BasketIn(d.SaleDay - INTERVAL 7 DAY, d.SaleDay - INTERVAL 6 DAY), DAYNAME(d.SaleDay)
-    FROM (SELECT todate - INTERVAL seq DAY AS SaleDay FROM seq_0_to_6) d ORDER BY d.SaleDay;
+CREATE OR REPLACE PROCEDURE GetSalesValue(todate date) CALL DailySeries(todate, FALSE);
+CREATE OR REPLACE PROCEDURE GetBasketValue(todate date) CALL DailySeries(todate, TRUE);
 
 -- The same 24 hours for any date.
 CREATE OR REPLACE PROCEDURE GetHourlySales(dDate date)
     SELECT SalesIn(dDate + INTERVAL seq HOUR, dDate + INTERVAL seq + 1 HOUR), CONCAT(LPAD(seq, 2, '0'), ':00')
     FROM seq_0_to_23 ORDER BY seq;
 
-CREATE OR REPLACE PROCEDURE GetDepartmensales(fromDate date, toDate date)
+-- The departments with the most sales from fromDate through toDate, at most departments of them.
+CREATE OR REPLACE PROCEDURE DepartmentSales(fromDate date, toDate date, departments int)
     SELECT SUM(LineValue) AS Sales, Department FROM SaleLines
     WHERE SaleTime >= fromDate AND SaleTime < toDate + INTERVAL 1 DAY
-    GROUP BY Department ORDER BY Sales DESC, Department;
-CREATE OR REPLACE PROCEDURE GetTop5Departmensales(fromDate date, toDate date)
-    SELECT SUM(LineValue) AS Sales, Department FROM SaleLines
-    WHERE SaleTime >= fromDate AND SaleTime < toDate + INTERVAL 1 DAY
-    GROUP BY Department ORDER BY Sales DESC, Department LIMIT 5;
+    GROUP BY Department ORDER BY Sales DESC, Department LIMIT departments;
+CREATE OR REPLACE PROCEDURE GetDepartmensales(fromDate date, toDate date) CALL DepartmentSales(fromDate, toDate, 2147483647);
+CREATE OR REPLACE PROCEDURE GetTop5Departmensales(fromDate date, toDate date) CALL DepartmentSales(fromDate, toDate, 5);
 CREATE OR REPLACE PROCEDURE GetHeighstSellingItems(fromDate date, toDate date)
     SELECT ItemCode, Sku, ItemName, SUM(Quantity) AS Quantity, SUM(LineValue) FROM SaleLines
     WHERE SaleTime >= fromDate AND SaleTime < toDate + INTERVAL 1 DAY
