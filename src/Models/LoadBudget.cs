@@ -87,8 +87,7 @@ namespace WebDashboard.Models
         }
 
         /// <summary>
-        /// Column 0 is read twice, so iBudgetTypeName holds the type number as text. For example, 3
-        /// gives "3".
+        /// Column 0 is the type number and column 1 its name.
         /// </summary>
         public List<LoadBudget> GetBudgetTypes()
         {
@@ -105,7 +104,7 @@ namespace WebDashboard.Models
                 //--- new class ---//
                 tblLoadBudget = new LoadBudget();
                 tblLoadBudget.iBudgetType = Int32.Parse(dsResult.Tables[0].Rows[i].ItemArray[0].ToString());
-                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[0].ToString();
+                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
                 //--- get a list of budget types ---//
                 lstLoadBudget.Add(tblLoadBudget);
             }

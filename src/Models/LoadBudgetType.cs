@@ -31,10 +31,9 @@ namespace WebDashboard.Models
             {
                 //--- new class ---//
                 tblLoadBudget = new LoadBudget();
-                // Column 0 must be integer text, or Int32.Parse throws. iBudgetTypeName repeats it
-                // as text.
+                // Column 0 must be integer text, or Int32.Parse throws. Column 1 is the name.
                 tblLoadBudget.iBudgetType = Int32.Parse(dsResult.Tables[0].Rows[i].ItemArray[0].ToString());
-                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[0].ToString();
+                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
                 //--- get a list of budget types ---//
                 lstLoadBudget.Add(tblLoadBudget);
             }

@@ -119,7 +119,7 @@ namespace WebDashboard.Tests
                 string html = new Site().Get("/MonthlyBudget/Index");
                 Assert.Equal(new[] { "2020", "1", "March", "750.00" }, Site.Row(html, "March"));
                 Assert.Contains("<li>2020</li>", html);
-                Assert.Contains("<li>2: 2</li>", html);
+                Assert.Contains("<li>2: Gross Profit</li>", html);
             }
             finally
             {
