@@ -52,9 +52,7 @@ namespace WebDashboard.Controllers
                             {
                                 if (u.UserName == _accounts[0].UserName)
                                 {
-                                    Session["LogedUserID"] = _accounts[0].UserName;
-                                    Session["LogedUserFullname"] = _accounts[0].UserName;
-                                    return RedirectToAction("AfterLogin");
+                                    ViewBag.Message = "Invalid User Name Or Password!";
                                 }
                                 else
                                 {

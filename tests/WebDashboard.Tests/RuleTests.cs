@@ -53,11 +53,12 @@ namespace WebDashboard.Tests
         }
 
         [Fact]
-        public void SignIn_RefusesAnEmptyFieldAndAnUnknownUser()
+        public void SignIn_RefusesAnEmptyFieldAnUnknownUserAndAWrongPassword()
         {
             Assert.Contains("Please Provide Username", Site.Text(new Site().SignIn("", "dashboard")));
             Assert.Contains("Please provide password", Site.Text(new Site().SignIn("admin", "")));
             Assert.Contains("Invalid User Name Or Password!", Site.Text(new Site().SignIn("nobody", "dashboard")));
+            Assert.Contains("Invalid User Name Or Password!", Site.Text(new Site().SignIn("admin", "wrong")));
         }
 
         [Fact]
