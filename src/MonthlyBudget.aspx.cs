@@ -6,6 +6,12 @@ namespace WebDashboard
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            // Without a signed-in session the page ends here and the visitor goes to the login
+            // page.
+            if (Session["LogedUserID"] == null)
+            {
+                Response.Redirect(GetRouteUrl("Default", new { controller = "Account", action = "Login" }));
+            }
         }
 
         /// <summary>
@@ -45,8 +51,13 @@ namespace WebDashboard
         protected void btnUpdate_Click(object sender, EventArgs e)
         {
             // Arguments are year, the selected row's month cell, category and new value. The
-            // trailing empty strings fill the remaining argument slots. A grid row must be
-            // selected, because SelectedRow is null otherwise.
+            // trailing empty strings fill the remaining argument slots. Without a selected month
+            // nothing is stored and the page asks for one.
+            if (gridBudget.SelectedRow == null)
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "BIT Management Dashboard Error", "alert('Select a month first');", true);
+                return;
+            }
             DBConnection.UpdateRecords("UpdateBudgetValues"
                                             , dpYearPicker.SelectedItem.ToString()
                                             , gridBudget.SelectedRow.Cells[2].Text

@@ -11,6 +11,13 @@ namespace WebDashboard.Controllers
         // GET: MonthlyBudget
         public ActionResult Index()
         {
+            // As on the other staff pages, a visitor without a signed-in session goes to the login
+            // page.
+            if (Session["LogedUserID"] == null)
+            {
+                return RedirectToAction("Login", "Account");
+            }
+
             LoadBudget loadBudget = new LoadBudget();
 
             LoadBudgetYears loadbudgetYears = new LoadBudgetYears();

@@ -116,7 +116,8 @@ namespace WebDashboard.Tests
             DBConnection.UpdateRecords("UpdateBudgetValues", "2020", "3", "1", "750");
             try
             {
-                string html = new Site().Get("/MonthlyBudget/Index");
+                Assert.Equal("/Account/Login", new Site(false).Send("/MonthlyBudget/Index").Headers.Location.OriginalString);
+                string html = SignedIn().Get("/MonthlyBudget/Index");
                 Assert.Equal(new[] { "2020", "1", "March", "750.00" }, Site.Row(html, "March"));
                 Assert.Contains("<li>2020</li>", html);
                 Assert.Contains("<li>2: Gross Profit</li>", html);
@@ -140,6 +141,7 @@ namespace WebDashboard.Tests
         [Fact]
         public void BudgetEditing_ListsSelectsUpdatesAndGoesHome()
         {
+            Assert.Equal("/Account/Login", new Site(false).Send("/MonthlyBudget.aspx").Headers.Location.OriginalString);
             Site site = SignedIn();
             Assert.Equal("/MonthlyBudget.aspx", site.Send("/Budget/RedirectToAspx").RequestMessage.RequestUri.AbsolutePath);
             string html = site.Get("/MonthlyBudget.aspx");
@@ -147,6 +149,8 @@ namespace WebDashboard.Tests
             {
                 html = Site.Text(PostBack(site, html, "dpBudCategory", "", "dpYearPicker", "2020", "dpBudCategory", "2"));
                 Assert.Equal(new[] { "Select", "03/01/2020 00:00:00", "3", "0.00" }, Site.Row(html, "03/01/2020 00:00:00"));
+                // Update with no month selected stores nothing and asks for one.
+                Assert.Contains("alert('Select a month first');", Site.Text(PostBack(site, html, "", "", "dpYearPicker", "2020", "dpBudCategory", "2", "txtBudVal", "1", "btnUpdate", "Update")));
                 html = Site.Text(PostBack(site, html, "gridBudget", "Select$2", "dpYearPicker", "2020", "dpBudCategory", "2"));
                 Assert.Contains("value=\"0.00\"", Regex.Match(html, "<input[^>]*name=\"txtBudVal\"[^>]*>").Value);
                 html = Site.Text(PostBack(site, html, "", "", "dpYearPicker", "2020", "dpBudCategory", "2", "txtBudVal", "1234.5", "btnUpdate", "Update"));
@@ -200,9 +204,8 @@ namespace WebDashboard.Tests
             Assert.Equal("/Error/NotFound", missing.RequestMessage.RequestUri.AbsolutePath);
             Assert.Contains("Page not found", Site.Text(missing));
 
-            // Update with no month selected fails in the page.
-            Site site = new Site();
-            HttpResponseMessage failure = PostBack(site, site.Get("/MonthlyBudget.aspx"), "", "", "txtBudVal", "1", "btnUpdate", "Update");
+            // A sign-in form posted without its anti-forgery token fails in the page.
+            HttpResponseMessage failure = new Site().Send("/Account/Login", new StringContent("UserName=admin&password=x", Encoding.UTF8, "application/x-www-form-urlencoded"));
             Assert.Equal("/Error/InternalServerError", failure.RequestMessage.RequestUri.AbsolutePath);
             Assert.Contains("Something went wrong", Site.Text(failure));
         }
