@@ -31,8 +31,12 @@ namespace WebDashboard.Models
             {
                 try
                 {
-                    tblBasketValue.BasktVal.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[0].ToString()));
-                    tblBasketValue.LastBasktVal.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[1].ToString()));
+                    // Both values are parsed before any list grows, so a failing row adds nothing
+                    // here.
+                    double dBasket = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[0].ToString());
+                    double dLastBasket = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[1].ToString());
+                    tblBasketValue.BasktVal.Add(dBasket);
+                    tblBasketValue.LastBasktVal.Add(dLastBasket);
                     tblBasketValue.BDay.Add(dsResult.Tables[0].Rows[ctr].ItemArray[2].ToString());
                 } catch (Exception)
                 {

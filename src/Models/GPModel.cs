@@ -32,15 +32,19 @@ namespace WebDashboard.Models
                 try
                 {
                     // Columns 1 to 4 are month label, current year, last year and budget.
+                    // The values are parsed before any list grows, so a failing row adds nothing
+                    // here.
+                    double dCurrent = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[2].ToString());
+                    double dLast = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[3].ToString());
+                    double dBudget = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[4].ToString());
                     tblGP.Months.Add(dsResult.Tables[0].Rows[ctr].ItemArray[1].ToString());
-                    tblGP.CurrentYValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[2].ToString()));
-                    tblGP.LasyYValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[3].ToString()));
-                    tblGP.BudgetValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[4].ToString()));
+                    tblGP.CurrentYValues.Add(dCurrent);
+                    tblGP.LasyYValues.Add(dLast);
+                    tblGP.BudgetValues.Add(dBudget);
                 }
                 catch (Exception)
                 {
                     // A failing row adds an empty label and zeros instead of stopping the load.
-                    // Values parsed earlier in that row remain.
                     tblGP.Months.Add("");
                     tblGP.CurrentYValues.Add(0);
                     tblGP.LasyYValues.Add(0);

@@ -33,15 +33,19 @@ namespace WebDashboard.Models
             {
                 try
                 {
+                    // The values are parsed before any list grows, so a failing row adds nothing
+                    // here.
+                    double dCurrent = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[2].ToString());
+                    double dLast = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[3].ToString());
+                    double dBudget = Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[4].ToString());
                     tblMonthlySales.Months.Add(dsResult.Tables[0].Rows[ctr].ItemArray[1].ToString());
-                    tblMonthlySales.CurrentYValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[2].ToString()));
-                    tblMonthlySales.LasyYValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[3].ToString()));
-                    tblMonthlySales.BudgetValues.Add(Double.Parse(dsResult.Tables[0].Rows[ctr].ItemArray[4].ToString()));
+                    tblMonthlySales.CurrentYValues.Add(dCurrent);
+                    tblMonthlySales.LasyYValues.Add(dLast);
+                    tblMonthlySales.BudgetValues.Add(dBudget);
                 }
                 catch (Exception)
                 {
                     // A failing row adds an empty label and zeros instead of stopping the load.
-                    // Values parsed earlier in that row remain.
                     tblMonthlySales.Months.Add("");
                     tblMonthlySales.CurrentYValues.Add(0);
                     tblMonthlySales.LasyYValues.Add(0);

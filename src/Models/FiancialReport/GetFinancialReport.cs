@@ -22,12 +22,13 @@ namespace WebDashboard.Models.FiancialReport
                     s.runningdate = datefrom;
                     s.Station = dtst.Tables[0].Rows[i].ItemArray[0].ToString();
                     s.MediaName = dtst.Tables[0].Rows[i].ItemArray[2].ToString();
-                    s.Payments = double.Parse(dtst.Tables[0].Rows[i].ItemArray[3].ToString());
-                    s.Refunds = double.Parse(dtst.Tables[0].Rows[i].ItemArray[4].ToString());
-                    s.Total = double.Parse(dtst.Tables[0].Rows[i].ItemArray[5].ToString());
-                    s.TotalNet = double.Parse(dtst.Tables[0].Rows[i].ItemArray[6].ToString());
-                    s.Tax = double.Parse(dtst.Tables[0].Rows[i].ItemArray[7].ToString());
-                    s.FeeTotal = double.Parse(dtst.Tables[0].Rows[i].ItemArray[8].ToString());
+                    // A missing or unreadable amount counts as 0, and the rest of the row stays.
+                    s.Payments = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[3].ToString(), out double payments) ? payments : 0;
+                    s.Refunds = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[4].ToString(), out double refunds) ? refunds : 0;
+                    s.Total = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[5].ToString(), out double total) ? total : 0;
+                    s.TotalNet = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[6].ToString(), out double totalNet) ? totalNet : 0;
+                    s.Tax = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[7].ToString(), out double tax) ? tax : 0;
+                    s.FeeTotal = double.TryParse(dtst.Tables[0].Rows[i].ItemArray[8].ToString(), out double feeTotal) ? feeTotal : 0;
                 }
                 catch (Exception)
                 {
