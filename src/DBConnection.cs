@@ -323,12 +323,11 @@ namespace WebDashboard
                         cmdUPs.Parameters.AddWithValue("@option3", param24);
                         cmdUPs.Parameters.AddWithValue("@infSku", param25);
                         connUPs.Open();
-                        // Close is reached only when ExecuteNonQuery succeeds. If it throws, the
-                        // catch returns the message and this connection is left unclosed until it
-                        // is garbage-collected. The same applies to every case below. The row
-                        // count is stored but never used, so a procedure that updates zero rows
+                        // The finally closes the connection even when ExecuteNonQuery throws and
+                        // the catch returns the message. The same applies to every case below. The
+                        // row count is stored but never used, so a procedure that updates zero rows
                         // still reports success.
-                        int UPs = cmdUPs.ExecuteNonQuery(); connUPs.Close();
+                        try { int UPs = cmdUPs.ExecuteNonQuery(); } finally { connUPs.Close(); }
                         break;
                     case "UpdatePrices":
                         SqlConnection UPPs_conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -348,7 +347,7 @@ namespace WebDashboard
                         // are not sent.
                         UPPs_Cmd.Parameters.AddWithValue("@inActive", param10);
                         UPPs_conn.Open();
-                        int UPPs = UPPs_Cmd.ExecuteNonQuery(); UPPs_conn.Close();
+                        try { int UPPs = UPPs_Cmd.ExecuteNonQuery(); } finally { UPPs_conn.Close(); }
                         break;
                     case "UpdateStockLevel":
                         SqlConnection ECsl = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -360,7 +359,7 @@ namespace WebDashboard
                         cmdUSL.Parameters.AddWithValue("@QtyAvailable", param4);
                         cmdUSL.Parameters.AddWithValue("@QtyOnOrder", param5);
                         ECsl.Open();
-                        int ECss = cmdUSL.ExecuteNonQuery(); ECsl.Close();
+                        try { int ECss = cmdUSL.ExecuteNonQuery(); } finally { ECsl.Close(); }
                         break;
                     case "UpdateResponse":
                         SqlConnection ECr = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -370,7 +369,7 @@ namespace WebDashboard
                         // itself.
                         cmdUR.Parameters.AddWithValue("@response", param1);
                         ECr.Open();
-                        int re = cmdUR.ExecuteNonQuery(); ECr.Close();
+                        try { int re = cmdUR.ExecuteNonQuery(); } finally { ECr.Close(); }
                         break;
                     case "UpdateOrders":
                         SqlConnection conUO = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -383,7 +382,7 @@ namespace WebDashboard
                         cmdUO.Parameters.AddWithValue("@LineID", param5);
                         cmdUO.Parameters.AddWithValue("@Price", param6);
                         conUO.Open();
-                        int io = cmdUO.ExecuteNonQuery(); conUO.Close();
+                        try { int io = cmdUO.ExecuteNonQuery(); } finally { conUO.Close(); }
                         break;
                     case "UpdateOrderCustomerOrderNumber":
                         SqlConnection custConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -392,7 +391,7 @@ namespace WebDashboard
                         custCmd.Parameters.AddWithValue("@ShopifyOrderNo", param1);
                         custCmd.Parameters.AddWithValue("@customerOrderno", param2);
                         custConn.Open();
-                        int custSQL = custCmd.ExecuteNonQuery(); custConn.Close();
+                        try { int custSQL = custCmd.ExecuteNonQuery(); } finally { custConn.Close(); }
                         break;
                     case "UpdateOrderDispatchOrderNumber":
                         SqlConnection disConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -401,7 +400,7 @@ namespace WebDashboard
                         disCmd.Parameters.AddWithValue("@ShopifyOrderNo", param1);
                         disCmd.Parameters.AddWithValue("@DispatchOrderno", param2);
                         disConn.Open();
-                        int disSQL = disCmd.ExecuteNonQuery(); disConn.Close();
+                        try { int disSQL = disCmd.ExecuteNonQuery(); } finally { disConn.Close(); }
                         break;
                     case "UpdateOrderMeta":
                         SqlConnection metaConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -413,7 +412,7 @@ namespace WebDashboard
                         metaCmd.Parameters.AddWithValue("@orderType", param2);
                         metaCmd.Parameters.AddWithValue("@orderMeta", param1);
                         metaConn.Open();
-                        int metaSQL = metaCmd.ExecuteNonQuery(); metaConn.Close();
+                        try { int metaSQL = metaCmd.ExecuteNonQuery(); } finally { metaConn.Close(); }
                         break;
                     case "UpdateProductMeta":
                         SqlConnection pmetaConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -424,7 +423,7 @@ namespace WebDashboard
                         pmetaCmd.Parameters.AddWithValue("@ShopifyProduct", param3);
                         pmetaCmd.Parameters.AddWithValue("@ShopifyMeta", param4);
                         pmetaConn.Open();
-                        int pmetaSQL = pmetaCmd.ExecuteNonQuery(); pmetaConn.Close();
+                        try { int pmetaSQL = pmetaCmd.ExecuteNonQuery(); } finally { pmetaConn.Close(); }
                         break;
                     case "UpdateShopifyID":
                         SqlConnection conUSID = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -435,7 +434,7 @@ namespace WebDashboard
                         cmdUSID.Parameters.AddWithValue("@variantID", param3);
                         cmdUSID.Parameters.AddWithValue("@inventory_item_id", param4);
                         conUSID.Open();
-                        int iosSQL = cmdUSID.ExecuteNonQuery(); conUSID.Close();
+                        try { int iosSQL = cmdUSID.ExecuteNonQuery(); } finally { conUSID.Close(); }
                         break;
                     case "UpdateImageID":
                         SqlConnection conUIM = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -446,7 +445,7 @@ namespace WebDashboard
                         cmdUIM.Parameters.AddWithValue("@sku", param2);
                         cmdUIM.Parameters.AddWithValue("@variantID", param3);
                         conUIM.Open();
-                        int iosSQLM = cmdUIM.ExecuteNonQuery(); conUIM.Close();
+                        try { int iosSQLM = cmdUIM.ExecuteNonQuery(); } finally { conUIM.Close(); }
                         break;
                     case "UpdateBudgetValues":
                         SqlConnection conBV = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -459,7 +458,7 @@ namespace WebDashboard
                         cmdUBV.Parameters.AddWithValue("@Cattype", param3);
                         cmdUBV.Parameters.AddWithValue("@value", param4);
                         conBV.Open();
-                        int iosSQLMBV = cmdUBV.ExecuteNonQuery(); conBV.Close();
+                        try { int iosSQLMBV = cmdUBV.ExecuteNonQuery(); } finally { conBV.Close(); }
                         break;
                     // No parameters are sent. The method still returns param1, which is "" when
                     // the caller passes only the name.
@@ -468,7 +467,7 @@ namespace WebDashboard
                         SqlCommand cmdCLsnap = new SqlCommand(spName, conCLsnap);
                         cmdCLsnap.CommandType = CommandType.StoredProcedure;
                         conCLsnap.Open();
-                        int iosSQLCLsnap = cmdCLsnap.ExecuteNonQuery(); conCLsnap.Close();
+                        try { int iosSQLCLsnap = cmdCLsnap.ExecuteNonQuery(); } finally { conCLsnap.Close(); }
                         break;
                     case "UpdateActivation":
                         SqlConnection conctac = new SqlConnection(ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -479,7 +478,7 @@ namespace WebDashboard
                         cmdctac.Parameters.AddWithValue("@para", param1);
                         cmdctac.Parameters.AddWithValue("@snap", param2);                        
                         conctac.Open();
-                        int iosSQLctac = cmdctac.ExecuteNonQuery(); conctac.Close();
+                        try { int iosSQLctac = cmdctac.ExecuteNonQuery(); } finally { conctac.Close(); }
                         break;
                 }
 
