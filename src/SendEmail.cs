@@ -13,10 +13,12 @@ namespace WebDashboard
         /// </summary>
         public static void email_send(string strMessage)
         {
+            System.Net.Mail.MailMessage mail = null;
+            System.Net.Mail.SmtpClient objSMTP_Client = null;
             try
             {
-                System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
-                System.Net.Mail.SmtpClient objSMTP_Client = new System.Net.Mail.SmtpClient(CommonMethods.EmailSMTP);
+                mail = new System.Net.Mail.MailMessage();
+                objSMTP_Client = new System.Net.Mail.SmtpClient(CommonMethods.EmailSMTP);
                 mail.From = new System.Net.Mail.MailAddress(CommonMethods.EmailFrom);
                 mail.To.Add(CommonMethods.EmailTo);
 
@@ -42,14 +44,16 @@ namespace WebDashboard
                 objSMTP_Client.EnableSsl = CommonMethods.EmailisSSL;
 
                 objSMTP_Client.Send(mail);
-
-                mail.Dispose();
-
-
             }
             catch (Exception ex)
             {
                 CommonMethods.WriteToFile(ex.Message + " - " + DateTime.Now);
+            }
+            finally
+            {
+                // Both are released whether the send succeeds or fails.
+                mail?.Dispose();
+                objSMTP_Client?.Dispose();
             }
         }
     }
