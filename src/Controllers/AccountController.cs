@@ -48,21 +48,7 @@ namespace WebDashboard.Controllers
                         }
                         else
                         {
-                            if (_accounts[0].UserName != "")
-                            {
-                                if (u.UserName == _accounts[0].UserName)
-                                {
-                                    ViewBag.Message = "Invalid User Name Or Password!";
-                                }
-                                else
-                                {
-                                    ViewBag.Message = "Invalid User Name Or Password!";
-                                }
-                            }
-                            else
-                            {
-                                ViewBag.Message = "Invalid User Name Or Password!";
-                            }
+                            ViewBag.Message = "Invalid User Name Or Password!";
                         }
                     }
                         else
