@@ -12,8 +12,8 @@ namespace WebDashboard.Controllers
         {
             if (Session["LogedUserID"] != null)
             {
-                string currentYear = DateTime.Now.ToString("yyyy-MM-dd"), currentDate = currentDate = DateTime.Parse(currentYear).Year.ToString();
-                string lastYearDate = DateTime.Parse(currentYear).AddYears(-1).Year.ToString();
+                string currentDate = DateTime.Now.ToString("yyyy-MM-dd"), currentYear = DateTime.Parse(currentDate).Year.ToString();
+                string lastYear = DateTime.Parse(currentDate).AddYears(-1).Year.ToString();
 
                 MonthlySales sales = new MonthlySales();
 
@@ -21,8 +21,8 @@ namespace WebDashboard.Controllers
 
                 if (hist.Count > 0)
                 {
-                    ViewBag.CURRENTYLABEL = currentDate;
-                    ViewBag.LASTYLABEL = lastYearDate;
+                    ViewBag.CURRENTYLABEL = currentYear;
+                    ViewBag.LASTYLABEL = lastYear;
                     ViewBag.MONTHS = hist[0].Months;
                     ViewBag.CURRENTVALUES = hist[0].CurrentYValues;
                     ViewBag.LASTYEARVALUES = hist[0].LasyYValues;
