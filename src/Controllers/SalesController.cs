@@ -10,13 +10,13 @@ namespace WebDashboard.Controllers
     {
         public ActionResult ByDepartment()
         {
-            DateTime today = DateTime.Now, daysOfMonth = new DateTime(today.Year, today.Month, 1);
-            DateTime ds = daysOfMonth.AddMonths(1).AddDays(-1d);
+            DateTime today = DateTime.Now, firstDayOfMonth = new DateTime(today.Year, today.Month, 1);
+            DateTime lastDayOfMonth = firstDayOfMonth.AddMonths(1).AddDays(-1d);
 
             if (Session["LogedUserID"] != null)
             {
                 List<WebDashboard.Models.Attributes.DepartmentSalesAttributes> hist =
-                  new WebDashboard.Models.DepartmentSales.AllDepartmentSales().GetSales(daysOfMonth.ToString("yyyy-MM-dd"), ds.ToString("yyyy-MM-dd"), "GetDepartmensales");
+                  new WebDashboard.Models.DepartmentSales.AllDepartmentSales().GetSales(firstDayOfMonth.ToString("yyyy-MM-dd"), lastDayOfMonth.ToString("yyyy-MM-dd"), "GetDepartmensales");
 
                 if (hist.Count > 0)
                 {
