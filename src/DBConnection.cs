@@ -325,9 +325,9 @@ namespace WebDashboard
                         connUPs.Open();
                         // The finally closes the connection even when ExecuteNonQuery throws and
                         // the catch returns the message. The same applies to every case below. The
-                        // row count is stored but never used, so a procedure that updates zero rows
-                        // still reports success.
-                        try { int UPs = cmdUPs.ExecuteNonQuery(); } finally { connUPs.Close(); }
+                        // row count is not read, so a procedure that updates zero rows still
+                        // reports success.
+                        try { cmdUPs.ExecuteNonQuery(); } finally { connUPs.Close(); }
                         break;
                     case "UpdatePrices":
                         SqlConnection UPPs_conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -347,7 +347,7 @@ namespace WebDashboard
                         // are not sent.
                         UPPs_Cmd.Parameters.AddWithValue("@inActive", param10);
                         UPPs_conn.Open();
-                        try { int UPPs = UPPs_Cmd.ExecuteNonQuery(); } finally { UPPs_conn.Close(); }
+                        try { UPPs_Cmd.ExecuteNonQuery(); } finally { UPPs_conn.Close(); }
                         break;
                     case "UpdateStockLevel":
                         SqlConnection ECsl = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -359,7 +359,7 @@ namespace WebDashboard
                         cmdUSL.Parameters.AddWithValue("@QtyAvailable", param4);
                         cmdUSL.Parameters.AddWithValue("@QtyOnOrder", param5);
                         ECsl.Open();
-                        try { int ECss = cmdUSL.ExecuteNonQuery(); } finally { ECsl.Close(); }
+                        try { cmdUSL.ExecuteNonQuery(); } finally { ECsl.Close(); }
                         break;
                     case "UpdateResponse":
                         SqlConnection ECr = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -369,7 +369,7 @@ namespace WebDashboard
                         // itself.
                         cmdUR.Parameters.AddWithValue("@response", param1);
                         ECr.Open();
-                        try { int re = cmdUR.ExecuteNonQuery(); } finally { ECr.Close(); }
+                        try { cmdUR.ExecuteNonQuery(); } finally { ECr.Close(); }
                         break;
                     case "UpdateOrders":
                         SqlConnection conUO = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -382,7 +382,7 @@ namespace WebDashboard
                         cmdUO.Parameters.AddWithValue("@LineID", param5);
                         cmdUO.Parameters.AddWithValue("@Price", param6);
                         conUO.Open();
-                        try { int io = cmdUO.ExecuteNonQuery(); } finally { conUO.Close(); }
+                        try { cmdUO.ExecuteNonQuery(); } finally { conUO.Close(); }
                         break;
                     case "UpdateOrderCustomerOrderNumber":
                         SqlConnection custConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -391,7 +391,7 @@ namespace WebDashboard
                         custCmd.Parameters.AddWithValue("@ShopifyOrderNo", param1);
                         custCmd.Parameters.AddWithValue("@customerOrderno", param2);
                         custConn.Open();
-                        try { int custSQL = custCmd.ExecuteNonQuery(); } finally { custConn.Close(); }
+                        try { custCmd.ExecuteNonQuery(); } finally { custConn.Close(); }
                         break;
                     case "UpdateOrderDispatchOrderNumber":
                         SqlConnection disConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -400,7 +400,7 @@ namespace WebDashboard
                         disCmd.Parameters.AddWithValue("@ShopifyOrderNo", param1);
                         disCmd.Parameters.AddWithValue("@DispatchOrderno", param2);
                         disConn.Open();
-                        try { int disSQL = disCmd.ExecuteNonQuery(); } finally { disConn.Close(); }
+                        try { disCmd.ExecuteNonQuery(); } finally { disConn.Close(); }
                         break;
                     case "UpdateOrderMeta":
                         SqlConnection metaConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -412,7 +412,7 @@ namespace WebDashboard
                         metaCmd.Parameters.AddWithValue("@orderType", param2);
                         metaCmd.Parameters.AddWithValue("@orderMeta", param1);
                         metaConn.Open();
-                        try { int metaSQL = metaCmd.ExecuteNonQuery(); } finally { metaConn.Close(); }
+                        try { metaCmd.ExecuteNonQuery(); } finally { metaConn.Close(); }
                         break;
                     case "UpdateProductMeta":
                         SqlConnection pmetaConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -423,7 +423,7 @@ namespace WebDashboard
                         pmetaCmd.Parameters.AddWithValue("@ShopifyProduct", param3);
                         pmetaCmd.Parameters.AddWithValue("@ShopifyMeta", param4);
                         pmetaConn.Open();
-                        try { int pmetaSQL = pmetaCmd.ExecuteNonQuery(); } finally { pmetaConn.Close(); }
+                        try { pmetaCmd.ExecuteNonQuery(); } finally { pmetaConn.Close(); }
                         break;
                     case "UpdateShopifyID":
                         SqlConnection conUSID = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -434,7 +434,7 @@ namespace WebDashboard
                         cmdUSID.Parameters.AddWithValue("@variantID", param3);
                         cmdUSID.Parameters.AddWithValue("@inventory_item_id", param4);
                         conUSID.Open();
-                        try { int iosSQL = cmdUSID.ExecuteNonQuery(); } finally { conUSID.Close(); }
+                        try { cmdUSID.ExecuteNonQuery(); } finally { conUSID.Close(); }
                         break;
                     case "UpdateImageID":
                         SqlConnection conUIM = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -445,7 +445,7 @@ namespace WebDashboard
                         cmdUIM.Parameters.AddWithValue("@sku", param2);
                         cmdUIM.Parameters.AddWithValue("@variantID", param3);
                         conUIM.Open();
-                        try { int iosSQLM = cmdUIM.ExecuteNonQuery(); } finally { conUIM.Close(); }
+                        try { cmdUIM.ExecuteNonQuery(); } finally { conUIM.Close(); }
                         break;
                     case "UpdateBudgetValues":
                         SqlConnection conBV = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["conStr"].ConnectionString);
@@ -458,7 +458,7 @@ namespace WebDashboard
                         cmdUBV.Parameters.AddWithValue("@Cattype", param3);
                         cmdUBV.Parameters.AddWithValue("@value", param4);
                         conBV.Open();
-                        try { int iosSQLMBV = cmdUBV.ExecuteNonQuery(); } finally { conBV.Close(); }
+                        try { cmdUBV.ExecuteNonQuery(); } finally { conBV.Close(); }
                         break;
                     // No parameters are sent. The method still returns param1, which is "" when
                     // the caller passes only the name.
