@@ -208,10 +208,10 @@ namespace WebDashboard
                     ExecuteQuery(cmdGLMS, ds, "GetLastMonthsSales");
                     break;
                 case "GetThumbs":
-                    SqlCommand cmdGEPG = new SqlCommand("GetThumbs");
-                    cmdGEPG.Parameters.AddWithValue("@dDate", reciept);
-                    cmdGEPG.CommandType = CommandType.StoredProcedure;
-                    ExecuteQuery(cmdGEPG, ds, "GetThumbs");
+                    SqlCommand cmdGT = new SqlCommand("GetThumbs");
+                    cmdGT.Parameters.AddWithValue("@dDate", reciept);
+                    cmdGT.CommandType = CommandType.StoredProcedure;
+                    ExecuteQuery(cmdGT, ds, "GetThumbs");
                     break;
                 case "GetBasketValue":
                     SqlCommand cmdGBV = new SqlCommand("GetBasketValue");
