@@ -71,11 +71,9 @@ namespace WebDashboard
 
         protected void btnHome_Click(object sender, EventArgs e)
         {
-            System.Web.UI.Page currentPage = System.Web.HttpContext.Current.Handler as System.Web.UI.Page;
-
             // With false, the request is not ended by a thread abort, so the rest of the page
             // lifecycle still runs.
-            Response.Redirect(currentPage.GetRouteUrl("Default", new { controller = "Home", action = "MainScreen" }), false);
+            Response.Redirect(GetRouteUrl("Default", new { controller = "Home", action = "MainScreen" }), false);
         }
     }
 }
