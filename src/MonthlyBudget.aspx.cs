@@ -33,12 +33,12 @@ namespace WebDashboard
         {
             // Passes the year's display text but the category's value. Both dropdown handlers
             // reload with the current pair of selections.
-            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue);
         }
 
         protected void dpBudCategory_SelectedIndexChanged(object sender, EventArgs e)
         {
-            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue);
         }
 
         protected void gridBudget_SelectedIndexChanged(object sender, EventArgs e)
@@ -61,12 +61,12 @@ namespace WebDashboard
             DBConnection.UpdateRecords("UpdateBudgetValues"
                                             , dpYearPicker.SelectedItem.ToString()
                                             , gridBudget.SelectedRow.Cells[2].Text
-                                            ,dpBudCategory.SelectedValue.ToString()
+                                            ,dpBudCategory.SelectedValue
                                             , txtBudVal.Text
                                             , "","", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
 
             // Reloads the grid so it shows the stored value after the update.
-            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue.ToString());
+            loadFigures(dpYearPicker.SelectedItem.ToString(), dpBudCategory.SelectedValue);
         }
 
         protected void btnHome_Click(object sender, EventArgs e)
