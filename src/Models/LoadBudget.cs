@@ -11,7 +11,7 @@ namespace WebDashboard.Models
     {
         public int iYear { get; set; }
         public int iBudgetType { get; set; }
-        public string iBudgetTypeName { get; set; }
+        public string strBudgetTypeName { get; set; }
         public DateTime dMonth { get; set; } 
         public string strMonth { get; set; }
         public double dMonthVal { get; set; }
@@ -104,7 +104,7 @@ namespace WebDashboard.Models
                 //--- new class ---//
                 tblLoadBudget = new LoadBudget();
                 tblLoadBudget.iBudgetType = Int32.Parse(dsResult.Tables[0].Rows[i].ItemArray[0].ToString());
-                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
+                tblLoadBudget.strBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
                 //--- get a list of budget types ---//
                 lstLoadBudget.Add(tblLoadBudget);
             }

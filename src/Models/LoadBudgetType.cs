@@ -8,7 +8,7 @@ namespace WebDashboard.Models
     {
         public int iYear { get; set; }
         public int iBudgetType { get; set; }
-        public string iBudgetTypeName { get; set; }
+        public string strBudgetTypeName { get; set; }
         public DateTime dMonth { get; set; }
         public string strMonth { get; set; }
         public double dMonthVal { get; set; }
@@ -33,7 +33,7 @@ namespace WebDashboard.Models
                 tblLoadBudget = new LoadBudget();
                 // Column 0 must be integer text, or Int32.Parse throws. Column 1 is the name.
                 tblLoadBudget.iBudgetType = Int32.Parse(dsResult.Tables[0].Rows[i].ItemArray[0].ToString());
-                tblLoadBudget.iBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
+                tblLoadBudget.strBudgetTypeName = dsResult.Tables[0].Rows[i].ItemArray[1].ToString();
                 //--- get a list of budget types ---//
                 lstLoadBudget.Add(tblLoadBudget);
             }

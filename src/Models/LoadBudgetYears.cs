@@ -8,7 +8,7 @@ namespace WebDashboard.Models
     {
         public int iYear { get; set; }
         public int iBudgetType { get; set; }
-        public string iBudgetTypeName { get; set; }
+        public string strBudgetTypeName { get; set; }
         public DateTime dMonth { get; set; }
         public string strMonth { get; set; }
         public double dMonthVal { get; set; }
